@@ -23,7 +23,7 @@ public class DetectCollision : MonoBehaviour {
 		// triggers from the same drop do nothing.
 		if (MoveToolForLevel1.instance.toolSelected) {
 			//injection attach to the base
-			if (other.gameObject.name == "Base Collider" && transform.gameObject.name == "injection Collider" && MoveToolForLevel1.instance.currentSelectedTool == MoveToolForLevel1.Level1_ToolNum.INJECTION) {
+			if (other.gameObject.name == "Base Collider" && transform.gameObject.name == "injection Collider" && MoveToolForLevel1.instance.currentSelectedTool == ToolLevel1.Injection) {
 				MoveToolForLevel1.instance.toolSelected = false;
 				MoveToolForLevel1.instance.ChangeTool ();
                  

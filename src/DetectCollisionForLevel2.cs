@@ -29,7 +29,7 @@ public class DetectCollisionForLevel2 : MonoBehaviour
         {
             if (other.gameObject.name == "Base Collider")
             {
-                if (MoveToolForLevel2.instance.currentSelectedTool == ToolLevel2.BaseInjectionKit && name == "injection Collider")
+                if (MoveToolForLevel2.instance.currentSelectedTool == ToolLevel2.Injection && name == "injection Collider")
                 {
                     MoveToolForLevel2.instance.toolSelected = false;
                     // Disabling the parent's collider stops the tool from being picked up again

@@ -24,7 +24,7 @@ public class DetectCollisionForLevel3 : MonoBehaviour
     {
         if (other.gameObject.name == "Hand Collider" && MoveToolForLevel3.instance.toolSelected)
         {
-            if (MoveToolForLevel3.instance.currentSelectedTool == Tool.BaseInjectionKit)
+            if (MoveToolForLevel3.instance.currentSelectedTool == Tool.Band)
             {
                 MoveToolForLevel3.instance.toolSelected = false;
                 // Places the kit slightly left of and below the hand, and sortingOrder 5 draws it

@@ -1,0 +1,63 @@
+// Stand-in of the Unity engine's UI (Image, Text), RectTransformUtility and the pointer events of
+// EventSystems. The canvas is an overlay: one canvas unit is one screen pixel, and a UI object's
+// position is counted from the middle of the screen.
+namespace UnityEngine.UI
+{
+	public class Image : Behaviour
+	{
+		public Sprite sprite;
+		public Color color = Color.white;
+
+		public RectTransform rectTransform { get { return (RectTransform)transform; } }
+	}
+
+	public class Text : Behaviour
+	{
+		public string text = "";
+	}
+}
+
+namespace UnityEngine.EventSystems
+{
+	public class PointerEventData
+	{
+		public Vector2 position;
+		public Camera pressEventCamera;
+	}
+
+	public interface IPointerDownHandler
+	{
+		void OnPointerDown(PointerEventData eventData);
+	}
+
+	public interface IDragHandler
+	{
+		void OnDrag(PointerEventData eventData);
+	}
+
+	public interface IPointerUpHandler
+	{
+		void OnPointerUp(PointerEventData eventData);
+	}
+}
+
+namespace UnityEngine
+{
+	public static class RectTransformUtility
+	{
+		/// <summary>The screen point counted from the rectangle's centre.</summary>
+		public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+		{
+			Vector3 centre = ScreenPoint(rect);
+			localPoint = new Vector2(screenPoint.x - centre.x, screenPoint.y - centre.y);
+			return true;
+		}
+
+		/// <summary>Where a UI object stands on the screen, in pixels.</summary>
+		public static Vector2 ScreenPoint(RectTransform rect)
+		{
+			Vector3 position = rect.position;
+			return new Vector2(position.x + 540f, position.y + 960f);
+		}
+	}
+}
