@@ -109,6 +109,19 @@ namespace UnityEngine
 			return default(T);
 		}
 
+		public T[] GetComponents<T>()
+		{
+			List<T> found = new List<T>();
+			foreach (Component component in components)
+			{
+				if (component is T)
+				{
+					found.Add((T)(object)component);
+				}
+			}
+			return found.ToArray();
+		}
+
 		public T AddComponent<T>() where T : Component, new()
 		{
 			T component = new T();

@@ -6,7 +6,10 @@ namespace UnityEngine
 {
 	public class Collider2D : Behaviour
 	{
-		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+		/// <summary>A disabled collider has empty bounds, as in Unity.</summary>
+		public Bounds bounds { get { return enabled ? Box() : new Bounds(transform.position, Vector3.zero); } }
+
+		internal virtual Bounds Box() { return new Bounds(transform.position, Vector3.zero); }
 	}
 
 	public class BoxCollider2D : Collider2D
@@ -14,9 +17,9 @@ namespace UnityEngine
 		public Vector2 size = new Vector2(1f, 1f);
 		public Vector2 offset;
 
-		public override Bounds bounds
+		internal override Bounds Box()
 		{
-			get { return new Bounds(transform.position + (Vector3)offset, size); }
+			return new Bounds(transform.position + (Vector3)offset, size);
 		}
 	}
 

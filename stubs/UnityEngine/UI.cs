@@ -48,16 +48,9 @@ namespace UnityEngine
 		/// <summary>The screen point counted from the rectangle's centre.</summary>
 		public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
 		{
-			Vector3 centre = ScreenPoint(rect);
-			localPoint = new Vector2(screenPoint.x - centre.x, screenPoint.y - centre.y);
+			Vector3 centre = rect.position;
+			localPoint = new Vector2(screenPoint.x - 540f - centre.x, screenPoint.y - 960f - centre.y);
 			return true;
-		}
-
-		/// <summary>Where a UI object stands on the screen, in pixels.</summary>
-		public static Vector2 ScreenPoint(RectTransform rect)
-		{
-			Vector3 position = rect.position;
-			return new Vector2(position.x + 540f, position.y + 960f);
 		}
 	}
 }
