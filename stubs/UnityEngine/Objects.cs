@@ -30,7 +30,12 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
-		static bool Alive(Object obj) { return !ReferenceEquals(obj, null) && !obj.destroyed; }
+		/// <summary>A component dies with its object.</summary>
+		static bool Alive(Object obj)
+		{
+			Component component = obj as Component;
+			return !ReferenceEquals(obj, null) && !obj.destroyed && (ReferenceEquals(component, null) || !component.gameObject.destroyed);
+		}
 
 		/// <summary>A destroyed GameObject leaves the scene at once, with OnDisable for its scripts.</summary>
 		public static void Destroy(Object obj)
