@@ -42,6 +42,12 @@ public class TestGame : IDisposable
 		}
 	}
 
+	/// <summary>Drags between two world points, as the drag command does.</summary>
+	public void Drag(Vector3 from, Vector3 to, float seconds = 0.5f)
+	{
+		commands.Drag(from, to, seconds);
+	}
+
 	/// <summary>Plays from the start up to the reception, with the patient standing at the desk.</summary>
 	public void ToReception()
 	{
