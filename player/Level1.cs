@@ -22,12 +22,8 @@ public partial class GameScene
 		script.errorText = Obj("Error Text", level.transform, 0f, 5f, false);
 		Draw(script.errorText, 4f, 1f);
 		Add<ShowText>(script.errorText).textSprite = Arts("Error Text", 3, 4f, 1f);
-		script.arrow = Obj("Arrow", level.transform, 0f, 0f, false);
-		Draw(script.arrow, 0.6f, 0.6f);
-		Add<Arrow>(script.arrow);
-		script.hand = Obj("Hand", level.transform, 0f, 0f, false);
-		Draw(script.hand, 1f, 1f);
-		Add<LerpHand>(script.hand);
+		script.arrow = Hint<Arrow>("Arrow", level.transform);
+		script.hand = Hint<LerpHand>("Hand", level.transform);
 		script.tutorialImage = Arts("Level 1 Tutorial", 5, 600f, 300f);
 
 		// The order of the tools is the order of the steps; the first three are reset at each start.
@@ -63,6 +59,15 @@ public partial class GameScene
 		bud.spirit = spirit;
 		bud.spiritSprite = spiritSprite;
 		Detector<DetectCollision>("Bud Collider", earBud, 0f, 0.8f);
+	}
+
+	/// <summary>A hint that shows the player what to do next: the pointing hand or the arrow.</summary>
+	private GameObject Hint<T>(string name, Transform parent) where T : Component, new()
+	{
+		GameObject hint = Obj(name, parent, 0f, 0f, false);
+		Draw(hint, 0.8f, 0.8f);
+		Add<T>(hint);
+		return hint;
 	}
 
 	/// <summary>A tool that can be picked and dragged: tag "tool", a collider and its resting pose.</summary>

@@ -16,12 +16,8 @@ public partial class GameScene
 		Draw(script.vein, 0.5f, 0.5f);
 		script.spirit = Obj("Spirit", level.transform, 1.8f, -3.6f, false);
 		Draw(script.spirit, 1f, 1f);
-		script.hand = Obj("Hand", level.transform, 0f, 0f, false);
-		Draw(script.hand, 1f, 1f);
-		Add<LerpHand>(script.hand);
-		script.arrow = Obj("Arrow", level.transform, 0f, 0f, false);
-		Draw(script.arrow, 0.6f, 0.6f);
-		Add<Arrow>(script.arrow);
+		script.hand = Hint<LerpHand>("Hand", level.transform);
+		script.arrow = Hint<Arrow>("Arrow", level.transform);
 		script.tutorialImageForMouth = Arts("Level 2 Tutorial", 6, 600f, 300f);
 
 		// The stand: child 0 takes the bag, child 1 ("Collider") the injection once the bag hangs.

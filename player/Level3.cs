@@ -33,9 +33,7 @@ public partial class GameScene
 		GameObject sample = Obj("blood_sample", script.microscope, 0f, 0f);
 		Draw(sample, 1f, 1f);
 		Box(sample, 1f, 1f);
-		script.hand = Obj("Hand", play, 0f, 0f, false);
-		Draw(script.hand, 1f, 1f);
-		Add<LerpHand>(script.hand);
+		script.hand = Hint<LerpHand>("Hand", play);
 		GameObject spirit = Obj("Spirit", play, 1.5f, -1.5f, false);
 		Draw(spirit, 1f, 1f);
 		Sprite[] spiritSprite = Arts("Level 3 Spirit", 3, 1f, 1f);

@@ -18,12 +18,8 @@ public partial class GameScene
 		}
 		script.mouthCollider = Obj("Mouth Collider", level.transform, 2.5f, 3f);
 		Box(script.mouthCollider, 1.2f, 1.2f);
-		script.hand = Obj("Hand", level.transform, 0f, 0f, false);
-		Draw(script.hand, 1f, 1f);
-		Add<LerpHand>(script.hand);
-		script.arrow = Obj("Arrow", level.transform, 0f, 0f, false);
-		Draw(script.arrow, 0.6f, 0.6f);
-		Add<Arrow>(script.arrow);
+		script.hand = Hint<LerpHand>("Hand", level.transform);
+		script.arrow = Hint<Arrow>("Arrow", level.transform);
 		script.tutorialImage = Arts("Level 4 Tutorial", 8, 600f, 300f);
 		script.spraySprite = Arts("Spray", 2, 0.8f, 1.2f);
 		script.ointMentSprite = Arts("Ointment", 3, 0.8f, 1.2f);

@@ -121,28 +121,20 @@ public class Level1Tests
 		}
 	}
 
-	[Fact]
-	public void OnlyTheNewestLevelUnlocksTheNextAndFourIsTheLast()
+	[Theory]
+	[InlineData(2, 1, 2)]
+	[InlineData(4, 4, 4)]
+	public void OnlyTheNewestLevelUnlocksTheNextAndFourIsTheLast(int lastUnlocked, int finished, int unlockedAfter)
 	{
-		using (TestGame game = new TestGame(2))
+		using (TestGame game = new TestGame(lastUnlocked))
 		{
 			game.ToReception();
-			while (game.UI.levelNumber != 1)
+			while (game.UI.levelNumber != finished)
 			{
 				game.Run("button ReceptionBackButtonClicked", "button PlayButtonClicked");
 			}
 			game.Run("button LevelCompleteDoneClicked");
-			Assert.Equal(2, game.UI.lastUnlockedLevelNumber);
-		}
-		using (TestGame game = new TestGame(4))
-		{
-			game.ToReception();
-			while (game.UI.levelNumber != 4)
-			{
-				game.Run("button ReceptionBackButtonClicked", "button PlayButtonClicked");
-			}
-			game.Run("button LevelCompleteDoneClicked");
-			Assert.Equal(4, game.UI.lastUnlockedLevelNumber);
+			Assert.Equal(unlockedAfter, game.UI.lastUnlockedLevelNumber);
 		}
 	}
 

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 9.6f;
 		public int pixelWidth = 1080;
 		public int pixelHeight = 1920;
@@ -160,11 +159,8 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>No particles are drawn; the scripts reach its renderer only.</summary>
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 }

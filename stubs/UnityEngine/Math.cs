@@ -94,7 +94,7 @@ namespace UnityEngine
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 
 		/// <summary>Keeps an angle in 0..360, as Unity reads Euler angles back.</summary>
-		public static float Repeat360(float angle)
+		internal static float Repeat360(float angle)
 		{
 			angle %= 360f;
 			return angle < 0f ? angle + 360f : angle;

@@ -6,7 +6,6 @@ namespace UnityEngine.UI
 	public class Image : Behaviour
 	{
 		public Sprite sprite;
-		public Color color = Color.white;
 
 		public RectTransform rectTransform { get { return (RectTransform)transform; } }
 	}
