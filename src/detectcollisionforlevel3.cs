@@ -27,7 +27,7 @@ public class DetectCollisionForLevel3 : MonoBehaviour
             if (MoveToolForLevel3.instance.currentSelectedTool == Tool.Band)
             {
                 MoveToolForLevel3.instance.toolSelected = false;
-                // Places the kit slightly left of and below the hand, and sortingOrder 5 draws it
+                // Places the band slightly left of and below the hand, and sortingOrder 5 draws it
                 // above the arm.
                 MoveToolForLevel3.instance.selectedObject.transform.position = other.transform.position + new Vector3(-0.4f, -0.1f, 0f);
                 MoveToolForLevel3.instance.selectedObject.GetComponent<SpriteRenderer>().sortingOrder = 5;
