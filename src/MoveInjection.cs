@@ -417,7 +417,7 @@ public class MoveInjection : MonoBehaviour
                 {
                     if (MoveToolForLevel1.instance.currentSelectedTool == ToolLevel1.Ampule)
                     {
-                        pistonColider.enabled = false;
+
                         StartCoroutine(MoveToolForLevel1.instance.LerpAmpuleToDefaultPosition());
                         StartCoroutine(MoveToolForLevel1.instance.LerpInjectionoDefaultPosition());
 

@@ -139,18 +139,23 @@ public class Level1Tests
 	}
 
 	[Fact]
-	public void InterstitialFallsBackToUnityAdsThenToANewLoad()
+	public void InterstitialIsLoadedAgainOrFallsBackToUnityAds()
 	{
 		using (TestGame game = new TestGame())
 		{
-			game.Run("wait 1");
-			Admob.instance.interstitialAdID = "";
 			Admob.instance.ShowInterstitial();
-			Assert.Contains("Interstitial shown", game.Output);
-			game.Run("wait 0.1");
-			Assert.Contains("InterstitialAdLoadFailed event received.", game.Output);
+			Assert.DoesNotContain("Interstitial shown", game.Output);
 			Assert.DoesNotContain("Unity Ads: showing", game.Output);
 
+			game.Run("wait 0.1");
+			Admob.instance.ShowInterstitial();
+			Assert.Contains("Interstitial shown", game.Output);
+
+			Admob.instance.interstitialAdID = "";
+			game.Run("wait 0.1");
+			Assert.Contains("InterstitialAdClosed event received.", game.Output);
+			Assert.Contains("InterstitialAdLoadFailed event received.", game.Output);
+			Assert.DoesNotContain("Unity Ads: showing", game.Output);
 			Admob.instance.ShowInterstitial();
 			Assert.Contains("Unity Ads: showing an ad", game.Output);
 		}
