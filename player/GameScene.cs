@@ -174,7 +174,10 @@ public partial class GameScene
 		GameObject tray = Obj("Tray Base", root.transform, 0f, -1.2f, false);
 		Draw(tray, 3f, 1.5f);
 		Animation trayAnimation = Add<Animation>(tray);
-		trayAnimation.AddClip(new AnimationClip("HideTrayBase", 0.5f), "HideTrayBase");
+		// The first clip plays whenever a level turns the tray on; HideTrayBase, played once the
+		// syringe is filled, takes the tray and its collider out of play.
+		trayAnimation.AddClip(new AnimationClip("ShowTrayBase", 0.3f), "ShowTrayBase");
+		trayAnimation.AddClip(new AnimationClip("HideTrayBase", 0.5f) { turnsObjectOff = true }, "HideTrayBase");
 		Box(Obj("Base Collider", tray.transform, 0f, 0f), 1.5f, 0.6f);
 		game.trayBase = tray;
 

@@ -91,7 +91,5 @@ public partial class GameScene
 		}
 		VirtualJoystick joystick = game.joystick.GetComponent<VirtualJoystick>();
 		joystick.glass = glass;
-		joystick.target = Obj("Target", view, 2f, 2f);
-		Draw(joystick.target, 1f, 1f);
 	}
 }

@@ -22,18 +22,20 @@ public class Level4Tests
 			game.Run("wait 1.5");
 			Assert.Equal(ToolLevel4.Microscope, level.currentSelectedTool);
 			Assert.Equal(-1.3f, injection.Find("piston").localPosition.y);
+			Assert.False(game.scene.game.trayBase.activeSelf);
 
 			game.Run("drag 3 -5 2.5 2.2", "wait 1");
 			Assert.Equal(ToolLevel4.Spray, level.currentSelectedTool);
 			Assert.True(level.transform.Find("2nd Part").gameObject.activeSelf);
 			Assert.False(level.firstPartTool.gameObject.activeSelf || game.scene.game.allCharacter.GetChild(UIController.characterId).gameObject.activeSelf);
 
-			game.Run("drag -4 -7 -2 3.4", "wait 0.3");
+			// Right to left: the first spray crosses where the hidden tray stood.
+			game.Run("drag -4 -7 2 3.4", "wait 0.3");
 			Assert.True(level.tool.Find("Spray").GetChild(0).gameObject.activeSelf);
 			game.Run("wait 2.2", "drag -4 -7 0 4.6", "wait 2.5");
 			Assert.Equal(ToolLevel4.Spray, level.currentSelectedTool);
 			Assert.Equal(0, level.counterForMouth);
-			game.Run("drag -4 -7 2 3.4", "wait 2.5");
+			game.Run("drag -4 -7 -2 3.4", "wait 2.5");
 			Assert.Equal(ToolLevel4.PushInjection, level.currentSelectedTool);
 			foreach (Transform virus in level.element.GetChild(0))
 			{

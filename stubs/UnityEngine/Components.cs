@@ -1,6 +1,7 @@
 // Stand-in of the Unity engine's built-in components: Camera (orthographic, 1080 x 1920 portrait),
 // Renderer and SpriteRenderer, Sprite (a blank placeholder with a size), Animation with clips that
-// only last their length, AudioSource without sound, and ParticleSystem. Nothing is drawn or heard.
+// last their length and, where the scene says so, turn their object off at the end (a hiding clip),
+// AudioSource without sound, and ParticleSystem. Nothing is drawn or heard.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -89,6 +90,8 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		public float length;
+		/// <summary>The clip hides its object: at its end the object is turned off, out of view and out of reach.</summary>
+		public bool turnsObjectOff;
 
 		public AnimationClip(string name, float length)
 		{
@@ -101,12 +104,12 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		readonly List<AnimationClip> clips = new List<AnimationClip>();
-		string playing;
+		AnimationClip playing;
 		float endTime;
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
-			clips.Add(new AnimationClip(newName, clip.length));
+			clips.Add(new AnimationClip(newName, clip.length) { turnsObjectOff = clip.turnsObjectOff });
 		}
 
 		public bool Play(string animation)
@@ -117,14 +120,24 @@ namespace UnityEngine
 				Debug.Log("The animation state " + animation + " could not be played because it couldn't be found!");
 				return false;
 			}
-			playing = animation;
+			playing = clip;
 			endTime = Time.time + clip.length;
 			return true;
 		}
 
 		public bool isPlaying { get { return playing != null && Time.time < endTime - 1e-4f; } }
 
-		public bool IsPlaying(string name) { return playing == name && isPlaying; }
+		public bool IsPlaying(string name) { return playing != null && playing.name == name && isPlaying; }
+
+		/// <summary>Called each frame after the scripts: a hiding clip that has ended turns its object off.</summary>
+		internal void Sample()
+		{
+			if (playing != null && playing.turnsObjectOff && !isPlaying)
+			{
+				playing = null;
+				gameObject.SetActive(false);
+			}
+		}
 
 		internal override void OnBecameEnabled()
 		{

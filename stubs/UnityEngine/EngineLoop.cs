@@ -1,6 +1,6 @@
 // Stand-in of the Unity player loop. The program that plays the scene builds its objects, calls
-// Load once, then Frame for each frame of 1/60 s: Start, FixedUpdate, the trigger step, Update and
-// the coroutines, as Unity runs them. Reset clears the engine's static state between scenes.
+// Load once, then Frame for each frame of 1/60 s: Start, FixedUpdate, the trigger step, Update, the
+// coroutines and the animations, as Unity runs them. Reset clears the engine's static state between scenes.
 using System;
 using System.Collections.Generic;
 
@@ -49,6 +49,14 @@ namespace UnityEngine
 				}
 			}
 			coroutines.RemoveAll(coroutine => coroutine.done);
+			foreach (Behaviour behaviour in behaviours.ToArray())
+			{
+				Animation animation = behaviour as Animation;
+				if (animation != null && animation.isOn)
+				{
+					animation.Sample();
+				}
+			}
 			Input.EndFrame();
 		}
 
