@@ -1,6 +1,7 @@
 // Stand-in of the Unity player loop. The program that plays the scene builds its objects, calls
 // Load once, then Frame for each frame of 1/60 s: Start, FixedUpdate, the trigger step, Update, the
-// coroutines and the animations, as Unity runs them. Reset clears the engine's static state between scenes.
+// coroutines and the animations, as Unity runs them. Reset clears the engine's static state between
+// scenes.
 using System;
 using System.Collections.Generic;
 
