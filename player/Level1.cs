@@ -51,7 +51,7 @@ public partial class GameScene
 		GameObject injection1 = Tool("Injection 1", script.tools, -1f, -8f, false);
 		script.injection1 = injection1.transform;
 		Detector<DetectCollision>("Needle", injection1, 0f, -1.5f);
-		Syringe(injection1, -1.3f, "injection_needle");
+		Syringe(injection1, -0.15f, "injection_needle");
 
 		GameObject earBud = Tool("Ear Bud", script.tools, 1.5f, -8f, false);
 		Draw(earBud, 0.3f, 1.6f);

@@ -393,9 +393,8 @@ public class Injection : MonoBehaviour
                             info.text = swipe.x.ToString() + " " + swipe.y.ToString();
 
                       
-                        // Unlike the mouse path, there is no downPos limit here, so the touch drag
-                        // can move the piston past it.
-                        if (isSwipe && swipe.x < 0 && swipe.y < 0)
+                        // As on the mouse path, the piston stops following once it reaches downPos.y.
+                        if (isSwipe && swipe.x < 0 && swipe.y < 0 && piston.transform.localPosition.y > downPos.y)
                         {
                             fingerStartPos = thisTouch.position;
                             touchPosition = Camera.main.ScreenToWorldPoint(thisTouch.position);

@@ -64,7 +64,7 @@ public class LerpHand : MonoBehaviour
 
     public IEnumerator  RotateHand()
     {
-        yield return new WaitForSeconds(.1f);
+        yield return new WaitForSecondsRealtime(.1f);
         float t = 0;
 
         transform.eulerAngles = Vector3.zero;

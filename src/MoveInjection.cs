@@ -29,7 +29,8 @@ public class MoveInjection : MonoBehaviour
     int layerDefaultValue;
     void Awake()
     {
-        // Captured once as the pull limit. Pushes on levels 2 and 4 overwrite it with -1.3.
+        // The first pull limit. DefaultPositionForPull and DefaultPositionForPush set it again to
+        // where the stroke starts, and pushes on levels 2 and 4 overwrite it with -1.3.
         startPosition = piston.localPosition;
         pistonColider = piston.GetComponent<BoxCollider2D>();
 
@@ -400,7 +401,7 @@ public class MoveInjection : MonoBehaviour
 
             if (piston.localPosition.y > startPosition.y)
             {
-                liquid.localScale = new Vector3(1f, 0.85f, 1f);
+                liquid.localScale = new Vector3(1f, (0.85f / boundlastPostion.y) * startPosition.y, 1f);
                 piston.localPosition = new Vector3(startPosition.x, startPosition.y, 0);
 
            
@@ -544,22 +545,24 @@ public class MoveInjection : MonoBehaviour
     }
 
     /// <summary>
-    /// Empty syringe: no liquid and the piston at the top bound.
+    /// Empty syringe: no liquid and the piston at the top bound, where the pull starts.
     /// </summary>
     public void DefaultPositionForPull()
     {
         liquid.localScale = Vector3.zero;
         piston.localPosition = new Vector3(0f, boundFirstPosition.y, 0f);
+        startPosition = piston.localPosition;
 
     }
 
     /// <summary>
     /// Full syringe: 0.85 liquid, which matches the ratio formula, and the piston at the bottom
-    /// bound.
+    /// bound, where the push starts.
     /// </summary>
     public void DefaultPositionForPush()
     {
         liquid.localScale = new Vector3(1f, .85f, 1f);
         piston.localPosition = new Vector3(0f, boundlastPostion.y, 0f);
+        startPosition = piston.localPosition;
     }
 }

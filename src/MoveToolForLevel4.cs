@@ -681,9 +681,12 @@ public class MoveToolForLevel4 : MonoBehaviour
         switch (currentSelectedTool)
         {
             case ToolLevel4.Injection:
-                // This assumes the selection is the injection. A tap on a tool that was not
-                // selected leaves selectedObject null or pointing at the previous tool.
-                selectedObject.GetComponent<MoveInjection>().ChangeSpriteOrder("down");
+                // A tap on a tool that was not selected leaves selectedObject null or pointing at
+                // another tool, so the sprite order changes only on a syringe.
+                if (selectedObject && selectedObject.GetComponent<MoveInjection>())
+                {
+                    selectedObject.GetComponent<MoveInjection>().ChangeSpriteOrder("down");
+                }
                 UIController.instance.tutorial.gameObject.SetActive(true);
                 im.sprite = tutorialImage[0];
                 break;
@@ -700,7 +703,10 @@ public class MoveToolForLevel4 : MonoBehaviour
                 im.sprite = tutorialImage[3];
                 break;
             case ToolLevel4.PushInjection:
-                selectedObject.GetComponent<MoveInjection>().ChangeSpriteOrder("down");
+                if (selectedObject && selectedObject.GetComponent<MoveInjection>())
+                {
+                    selectedObject.GetComponent<MoveInjection>().ChangeSpriteOrder("down");
+                }
                 // The hint is not reopened while a tool is already touching its target.
                 if (!isCollisionDetected)
                 {
@@ -709,7 +715,10 @@ public class MoveToolForLevel4 : MonoBehaviour
                 im.sprite = tutorialImage[4];
                 break;
             case ToolLevel4.PullInjection:
-                selectedObject.GetComponent<MoveInjection>().ChangeSpriteOrder("down");
+                if (selectedObject && selectedObject.GetComponent<MoveInjection>())
+                {
+                    selectedObject.GetComponent<MoveInjection>().ChangeSpriteOrder("down");
+                }
                 if (!isCollisionDetected)
                 {
                     UIController.instance.tutorial.gameObject.SetActive(true);

@@ -95,6 +95,7 @@ public class TestTube : MonoBehaviour
 							// removes the tube.
 							if(isSwipe && Mathf.Sign(direction.x) < 0 && Mathf.Sign(direction.y) < 0)
 							{
+								isSwipe = false;
 								StartCoroutine (LerpSalineCanel ());
 							}
 						}

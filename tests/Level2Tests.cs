@@ -72,6 +72,15 @@ public class Level2Tests
 			Assert.Equal(ToolLevel2.None, level.currentSelectedTool);
 			Assert.False(level.clock.gameObject.activeSelf);
 			Assert.Contains("Interstitial shown", game.Output);
+
+			// Played again, the syringe's pull follows the drag from the empty position.
+			game.Run("wait 3", "button DoneButtonClicked", "tap 0 0", "wait 2.5", "button LevelCompleteDoneClicked");
+			game.ToTreatment(2);
+			Transform piston = level.injection.transform.Find("piston");
+			game.Run("drag -3.5 -6 0 0.3", "wait 0.5", "drag -1.5 -6 -0.5 -2.3", "wait 2");
+			game.Drag(piston.position, piston.position - new Vector3(0f, 0.4f, 0f));
+			Assert.Equal(-0.55f, piston.localPosition.y, 2);
+			Assert.Equal(ToolLevel2.AttachAmpule, level.currentSelectedTool);
 		}
 	}
 
@@ -96,14 +105,7 @@ public class Level2Tests
 			Assert.StartsWith("-", plunger.info.text);
 
 			game.Drag(moved, moved + new Vector3(-1f, -1.2f, 0f));
-			if (mobile)
-			{
-				Assert.True(plunger.piston.transform.localPosition.y < plunger.downPos.y - 0.5f);
-			}
-			else
-			{
-				Assert.InRange(plunger.piston.transform.localPosition.y, plunger.downPos.y - 0.1f, plunger.downPos.y);
-			}
+			Assert.InRange(plunger.piston.transform.localPosition.y, plunger.downPos.y - 0.1f, plunger.downPos.y);
 		}
 	}
 }
