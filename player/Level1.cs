@@ -30,7 +30,7 @@ public partial class GameScene
 		script.tools = Obj("Tools", level.transform, 0f, 0f).transform;
 		script.injection = Tool("Injection", script.tools, -3f, -5f, true);
 		Detector<DetectCollision>("injection Collider", script.injection, 0f, -1.5f);
-		Syringe(script.injection, -0.15f, "injection1_needle");
+		Syringe(script.injection, "injection1_needle");
 
 		script.needle = Tool("Injection needle", script.tools, -1f, -5f, true);
 		Draw(script.needle, 0.3f, 1.6f);
@@ -51,7 +51,7 @@ public partial class GameScene
 		GameObject injection1 = Tool("Injection 1", script.tools, -1f, -8f, false);
 		script.injection1 = injection1.transform;
 		Detector<DetectCollision>("Needle", injection1, 0f, -1.5f);
-		Syringe(injection1, -0.15f, "injection_needle");
+		Syringe(injection1, "injection_needle");
 
 		GameObject earBud = Tool("Ear Bud", script.tools, 1.5f, -8f, false);
 		Draw(earBud, 0.3f, 1.6f);
@@ -91,15 +91,15 @@ public partial class GameScene
 
 	/// <summary>
 	/// A syringe that MoveInjection drives: back, liquid, piston (child 3, between -1.3 full and -0.15
-	/// empty), needle (child 4) and front.
+	/// empty, resting empty), needle (child 4) and front.
 	/// </summary>
-	private MoveInjection Syringe(GameObject syringe, float pistonY, string needleName)
+	private MoveInjection Syringe(GameObject syringe, string needleName)
 	{
 		syringe.GetComponent<BoxCollider2D>().size = new Vector2(1f, 2.6f);
 		MoveInjection parts = Add<MoveInjection>(syringe);
 		parts.injectionBack = Obj("injection_back", syringe.transform, 0f, 0f).transform;
 		parts.liquid = Obj("liquid", syringe.transform, 0f, -0.6f).transform;
-		parts.piston = Obj("piston", syringe.transform, 0f, pistonY).transform;
+		parts.piston = Obj("piston", syringe.transform, 0f, -0.15f).transform;
 		Box(parts.piston.gameObject, 1.6f, 1.6f);
 		parts.needle = Obj(needleName, syringe.transform, 0f, -1.4f, needleName == "injection_needle").transform;
 		parts.injectionFront = Obj("injection_front", syringe.transform, 0f, 0f).transform;

@@ -37,7 +37,7 @@ public partial class GameScene
 		script.injection = Tool("Injection", script.tools, -3.5f, -6f, true);
 		Draw(script.injection, 1f, 2.6f);
 		Detector<DetectCollisionForLevel2>("injection Collider", script.injection, 0f, -1.5f);
-		Syringe(script.injection, -0.15f, "injection1_needle");
+		Syringe(script.injection, "injection1_needle");
 
 		script.ampule = Tool("Ampule", script.tools, -1.5f, -6f, true);
 		Draw(script.ampule, 0.5f, 1.2f);
