@@ -150,14 +150,14 @@ public class Injection : MonoBehaviour
                 {
                    
                     StartCoroutine(MoveToolForLevel1.instance.LerpAmpuleToDefaultPosition());
-                    StartCoroutine(MoveToolForLevel1.instance.LerpInjectionoDefaultPosition());
+                    StartCoroutine(MoveToolForLevel1.instance.LerpInjectionToDefaultPosition());
                 } else if(UIController.instance.levelNumber == 2)
                 {
                  
                     if(MoveToolForLevel2.instance.currentSelectedTool == ToolLevel2.AttachAmpule)
                     {
                         StartCoroutine(MoveToolForLevel2.instance.LerpAmpuleToDefaultPosition());
-                        StartCoroutine(MoveToolForLevel2.instance.LerpInjectionoDefaultPosition());
+                        StartCoroutine(MoveToolForLevel2.instance.LerpInjectionToDefaultPosition());
                     }
                 }
 
@@ -173,7 +173,7 @@ public class Injection : MonoBehaviour
                     {
                      
                         StartCoroutine(MoveToolForLevel4.instance.LerpAmpuleToDefaultPosition());
-                        StartCoroutine(MoveToolForLevel4.instance.LerpInjectionoDefaultPosition());
+                        StartCoroutine(MoveToolForLevel4.instance.LerpInjectionToDefaultPosition());
                     }
 
                  

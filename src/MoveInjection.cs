@@ -420,7 +420,7 @@ public class MoveInjection : MonoBehaviour
                     {
 
                         StartCoroutine(MoveToolForLevel1.instance.LerpAmpuleToDefaultPosition());
-                        StartCoroutine(MoveToolForLevel1.instance.LerpInjectionoDefaultPosition());
+                        StartCoroutine(MoveToolForLevel1.instance.LerpInjectionToDefaultPosition());
 
                         MoveToolForLevel1.instance.arrow.SetActive(false);
                     }
@@ -432,7 +432,7 @@ public class MoveInjection : MonoBehaviour
                     {
                         pistonColider.enabled = false;
                         StartCoroutine(MoveToolForLevel2.instance.LerpAmpuleToDefaultPosition());
-                        StartCoroutine(MoveToolForLevel2.instance.LerpInjectionoDefaultPosition());
+                        StartCoroutine(MoveToolForLevel2.instance.LerpInjectionToDefaultPosition());
 
                         MoveToolForLevel2.instance.arrow.SetActive(false);
                     }
@@ -445,7 +445,7 @@ public class MoveInjection : MonoBehaviour
                         pistonColider.enabled = false;
 
                         StartCoroutine(MoveToolForLevel4.instance.LerpAmpuleToDefaultPosition());
-                        StartCoroutine(MoveToolForLevel4.instance.LerpInjectionoDefaultPosition());
+                        StartCoroutine(MoveToolForLevel4.instance.LerpInjectionToDefaultPosition());
                     }
                 }
 

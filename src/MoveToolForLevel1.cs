@@ -224,7 +224,7 @@ public class MoveToolForLevel1 : MonoBehaviour
 		}
 	}
 
-	public IEnumerator LerpInjectionoDefaultPosition ()
+	public IEnumerator LerpInjectionToDefaultPosition ()
 	{
 		float t = 0;
 		Vector3 end = injection.GetComponent<SetPosition> ().defaultPosition;

@@ -432,7 +432,7 @@ public class MoveToolForLevel2 : MonoBehaviour {
     }
 
 
-    public IEnumerator LerpInjectionoDefaultPosition()
+    public IEnumerator LerpInjectionToDefaultPosition()
     {
         float t = 0;
         Vector3 end = injection.GetComponent<SetPosition>().defaultPosition;

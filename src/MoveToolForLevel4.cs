@@ -265,7 +265,7 @@ public class MoveToolForLevel4 : MonoBehaviour
                 {
                     selectedObject.transform.FindChild("piston").GetComponent<BoxCollider2D>().enabled = false;
                 }
-                // A stage only advances once its per-tool count, driven by LerTool and
+                // A stage only advances once its per-tool count, driven by LerpTool and
                 // LerpWashObject, reaches the threshold in CheckAllTaskComplete.
                 if (CheckAllTaskComplete())
                 {
@@ -396,9 +396,9 @@ public class MoveToolForLevel4 : MonoBehaviour
         }
         obj.GetComponent<BoxCollider2D>().enabled = false;
         yield return new WaitForSeconds(waitsec);
-        // LerTool runs before the shrink, so the step is counted and the tool starts returning
+        // LerpTool runs before the shrink, so the step is counted and the tool starts returning
         // while the animation is still playing.
-        LerTool();
+        LerpTool();
         float t = 0f;
         Vector3 end = Vector3.zero;
         while (!V3Equal(obj.transform.localScale,end))
@@ -426,7 +426,7 @@ public class MoveToolForLevel4 : MonoBehaviour
         }
     }
 
-    public void LerTool()
+    public void LerpTool()
     {
         toolSelected = false;
         startLerp = true;
@@ -472,10 +472,10 @@ public class MoveToolForLevel4 : MonoBehaviour
         child.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
         yield return new WaitForSeconds(0.5f);
         selectedObject.GetComponent<SpriteRenderer>().sprite = ointMentSprite[1];
-        LerTool();
+        LerpTool();
     }
     /// <summary>
-    /// LerpWashObject adds to the count as well as LerTool, so this action counts twice once the
+    /// LerpWashObject adds to the count as well as LerpTool, so this action counts twice once the
     /// wash has finished.
     /// </summary>
     public IEnumerator ChangeUvulaSprite(GameObject obj)
@@ -483,7 +483,7 @@ public class MoveToolForLevel4 : MonoBehaviour
         yield return new WaitForSeconds(0f);
         StartCoroutine(LerpWashObject(0f,obj));
         selectedObject.GetComponent<SpriteRenderer>().sprite = uvulaSprite[0];
-        LerTool();
+        LerpTool();
     }
     public IEnumerator LerpAmpule()
     {
@@ -532,7 +532,7 @@ public class MoveToolForLevel4 : MonoBehaviour
         // The tool only advances once the ampule is back home, which unlocks the microscope step.
         ChangeTool();
     }
-    public IEnumerator LerpInjectionoDefaultPosition()
+    public IEnumerator LerpInjectionToDefaultPosition()
     {
         float t = 0f;
         Vector3 end = injection.GetComponent<SetPosition>().defaultPosition;

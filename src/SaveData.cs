@@ -15,7 +15,7 @@ public class SaveData : MonoBehaviour
     {
         PlayerPrefs.SetInt("ISN_Last_Level", UIController.instance.lastUnlockedLevelNumber);
     }
-    public static void RetriveLastevel()
+    public static void RetrieveLastLevel()
     {
         // The prefs key is read as 0 when it has never been set, which is treated as a first
         // launch, so level 1 is unlocked.

@@ -164,7 +164,7 @@ public class UIController : MonoBehaviour
 
 	void ChangeLevelNumber()
 	{
-		SaveData.RetriveLastevel ();
+		SaveData.RetrieveLastLevel ();
 
 		// Picks a level from 1 up to lastUnlockedLevelNumber inclusive; for example, with 3
 		// unlocked the result is 1, 2 or 3.
