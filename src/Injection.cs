@@ -100,11 +100,11 @@ public class Injection : MonoBehaviour
     {
         // Looked up by name on each step, so the hint object must be called exactly "Arrow". It is
         // only hidden when it is currently active, because Find skips inactive objects.
-        GameObject _gameObj =GameObject.Find("Arrow");
+        GameObject arrow =GameObject.Find("Arrow");
 
-        if (_gameObj)
+        if (arrow)
         {
-            _gameObj.SetActive(false);
+            arrow.SetActive(false);
         }
        
         yield return new WaitForSeconds(waitSec);
@@ -305,8 +305,8 @@ public class Injection : MonoBehaviour
                     touchPosition = touchPosition - offset;
                     // X follows the change in Y at a slope of 1/2.3, so the piston slides along
                     // the tilted barrel. Example: a drop of 2.3 in world Y shifts X left by 1.
-                    float testpositionX = piston.transform.position.x - (piston.transform.position.y - touchPosition.y) / 2.3f;
-                    piston.transform.position = new Vector3(testpositionX, touchPosition.y, piston.transform.position.z);
+                    float pistonX = piston.transform.position.x - (piston.transform.position.y - touchPosition.y) / 2.3f;
+                    piston.transform.position = new Vector3(pistonX, touchPosition.y, piston.transform.position.z);
                 }
 
             }
@@ -400,8 +400,8 @@ public class Injection : MonoBehaviour
                             touchPosition = Camera.main.ScreenToWorldPoint(thisTouch.position);
                             touchPosition.z = 0;
                             touchPosition = touchPosition - offset;
-                            float testpositionX = piston.transform.position.x - (piston.transform.position.y - touchPosition.y) / 2.3f;
-                            piston.transform.position = new Vector3(testpositionX, touchPosition.y, piston.transform.position.z);
+                            float pistonX = piston.transform.position.x - (piston.transform.position.y - touchPosition.y) / 2.3f;
+                            piston.transform.position = new Vector3(pistonX, touchPosition.y, piston.transform.position.z);
 
 
                             Debug.Log(touchPosition + ": Button" + piston.transform.position);

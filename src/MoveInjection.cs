@@ -15,7 +15,7 @@ public class MoveInjection : MonoBehaviour
     public Vector2 boundFirstPosition;
     float maxTime = 1.5f;
     float minTime = .5f;
-    BoxCollider2D pistonColider;
+    BoxCollider2D pistonCollider;
     float dragStartPosition;
     float dragEndPosition;
     public Transform piston;
@@ -32,7 +32,7 @@ public class MoveInjection : MonoBehaviour
         // The first pull limit. DefaultPositionForPull and DefaultPositionForPush set it again to
         // where the stroke starts, and pushes on levels 2 and 4 overwrite it with -1.3.
         startPosition = piston.localPosition;
-        pistonColider = piston.GetComponent<BoxCollider2D>();
+        pistonCollider = piston.GetComponent<BoxCollider2D>();
 
         layerDefaultValue = injectionBack.GetComponent<SpriteRenderer>().sortingOrder;
     }
@@ -79,7 +79,7 @@ public class MoveInjection : MonoBehaviour
                     Vector2 touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                     // On levels 1 and 2 the timer starts only when the press lands on the piston
                     // collider. CheckErrorMessage measures the push duration from this time.
-                    if (pistonColider.bounds.Contains(touchPos))
+                    if (pistonCollider.bounds.Contains(touchPos))
                     {
                         timer = Time.time;
                         isSwipe = true;
@@ -102,7 +102,7 @@ public class MoveInjection : MonoBehaviour
                 {
 
                     Vector2 touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-                    if (pistonColider.bounds.Contains(touchPos))
+                    if (pistonCollider.bounds.Contains(touchPos))
                     {
                         timer = Time.time;
                         isSwipe = true;
@@ -121,7 +121,7 @@ public class MoveInjection : MonoBehaviour
                     {
 
                         Vector2 touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-                        if (pistonColider.bounds.Contains(touchPos))
+                        if (pistonCollider.bounds.Contains(touchPos))
                         {
                             isSwipe = true;
                           
@@ -145,7 +145,7 @@ public class MoveInjection : MonoBehaviour
 
             // Motion counts only while the pointer stays over the piston collider. Leaving it
             // freezes the piston until the pointer returns.
-            if (pistonColider.bounds.Contains(touchPos))
+            if (pistonCollider.bounds.Contains(touchPos))
             {
 
                 dragEndPosition = touchPos.y;
@@ -165,13 +165,13 @@ public class MoveInjection : MonoBehaviour
                                 {
                                     // On level 1 injecting, dragging down subtracts a negative
                                     // delta, so the piston moves up toward boundFirstPosition.
-                                    float testPos = piston.localPosition.y - (dragEndPosition - dragStartPosition);
-                                    piston.localPosition = new Vector3(0f, testPos, 0f);
+                                    float pistonY = piston.localPosition.y - (dragEndPosition - dragStartPosition);
+                                    piston.localPosition = new Vector3(0f, pistonY, 0f);
 
                                     // Liquid height is 0.85 × piston Y / lowest Y. Example: with a
                                     // lowest Y of -1.3, Y -1.3 gives 0.85 and Y -0.65 gives 0.425.
-                                    float testScale = (0.85f / boundlastPostion.y) * testPos;
-                                    liquid.localScale = new Vector3(1f, testScale, 1f);
+                                    float liquidScale = (0.85f / boundlastPostion.y) * pistonY;
+                                    liquid.localScale = new Vector3(1f, liquidScale, 1f);
                                 }
                             }
 
@@ -346,11 +346,11 @@ public class MoveInjection : MonoBehaviour
             if (piston.localPosition.y >= boundlastPostion.y)
             {
 
-                float testPos = piston.localPosition.y + (dragEndPosition - dragStartPosition);
-                piston.localPosition = new Vector3(0f, testPos, 0f);
+                float pistonY = piston.localPosition.y + (dragEndPosition - dragStartPosition);
+                piston.localPosition = new Vector3(0f, pistonY, 0f);
 
-                float testScale = (0.85f / boundlastPostion.y) * testPos;
-                liquid.localScale = new Vector3(1f, testScale, 1f);
+                float liquidScale = (0.85f / boundlastPostion.y) * pistonY;
+                liquid.localScale = new Vector3(1f, liquidScale, 1f);
             }
         }
 
@@ -385,8 +385,8 @@ public class MoveInjection : MonoBehaviour
                 {
                    
                     piston.localPosition = new Vector3(piston.localPosition.x, newValue, 0f);
-                    float testScale = (0.85f / boundlastPostion.y) * newValue;
-                    liquid.localScale = new Vector3(1f, testScale, 1f);
+                    float liquidScale = (0.85f / boundlastPostion.y) * newValue;
+                    liquid.localScale = new Vector3(1f, liquidScale, 1f);
                     
                     piston.GetComponent<BoxCollider2D>().enabled = false;
                     
@@ -430,7 +430,7 @@ public class MoveInjection : MonoBehaviour
 
                     if (MoveToolForLevel2.instance.currentSelectedTool == ToolLevel2.AttachAmpule)
                     {
-                        pistonColider.enabled = false;
+                        pistonCollider.enabled = false;
                         StartCoroutine(MoveToolForLevel2.instance.LerpAmpuleToDefaultPosition());
                         StartCoroutine(MoveToolForLevel2.instance.LerpInjectionToDefaultPosition());
 
@@ -442,7 +442,7 @@ public class MoveInjection : MonoBehaviour
 
                     if (MoveToolForLevel4.instance.currentSelectedTool == ToolLevel4.Ampule)
                     {
-                        pistonColider.enabled = false;
+                        pistonCollider.enabled = false;
 
                         StartCoroutine(MoveToolForLevel4.instance.LerpAmpuleToDefaultPosition());
                         StartCoroutine(MoveToolForLevel4.instance.LerpInjectionToDefaultPosition());
@@ -464,11 +464,11 @@ public class MoveInjection : MonoBehaviour
         {
             if (piston.localPosition.y <= boundFirstPosition.y)
             {
-                float testPos = piston.localPosition.y + (dragEndPosition - dragStartPosition);
-                piston.localPosition = new Vector3(0f, testPos, 0f);
+                float pistonY = piston.localPosition.y + (dragEndPosition - dragStartPosition);
+                piston.localPosition = new Vector3(0f, pistonY, 0f);
 
-                float testScale = (0.85f / boundlastPostion.y) * testPos;
-                liquid.localScale = new Vector3(1f, testScale, 1f);
+                float liquidScale = (0.85f / boundlastPostion.y) * pistonY;
+                liquid.localScale = new Vector3(1f, liquidScale, 1f);
             }
         }
 
@@ -501,8 +501,8 @@ public class MoveInjection : MonoBehaviour
                    
 
                     piston.localPosition = new Vector3(piston.localPosition.x, newValue, 0f);
-                    float testScale = (0.85f / boundlastPostion.y) * newValue;
-                    liquid.localScale = new Vector3(1f, testScale, 1f);
+                    float liquidScale = (0.85f / boundlastPostion.y) * newValue;
+                    liquid.localScale = new Vector3(1f, liquidScale, 1f);
 
                     piston.GetComponent<BoxCollider2D>().enabled = false;
 
@@ -520,14 +520,14 @@ public class MoveInjection : MonoBehaviour
             piston.localPosition = new Vector3(startPosition.x, startPosition.y, 0);
             // Same 0.85 / lowest-Y ratio as elsewhere, applied to the clamped position so the
             // liquid matches the piston.
-            float testScale = (0.85f / boundlastPostion.y);
-            liquid.localScale = new Vector3(1f, testScale* startPosition.y, 1f);
+            float ratio = (0.85f / boundlastPostion.y);
+            liquid.localScale = new Vector3(1f, ratio* startPosition.y, 1f);
         }
         else if (piston.localPosition.y > boundFirstPosition.y)
         {
             piston.localPosition = new Vector3(boundFirstPosition.x, boundFirstPosition.y, 0);
-            float testScale = (0.85f / boundlastPostion.y);
-            liquid.localScale = new Vector3(1f, testScale * boundFirstPosition.y, 1f);
+            float ratio = (0.85f / boundlastPostion.y);
+            liquid.localScale = new Vector3(1f, ratio * boundFirstPosition.y, 1f);
 
             // Reaching the top on level 2 finishes the injection and enables the next tool.
             if (UIController.instance.levelNumber == 2)

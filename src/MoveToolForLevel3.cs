@@ -333,9 +333,9 @@ public class MoveToolForLevel3 : MonoBehaviour
                 // Tools are addressed by child index here and by name elsewhere, so the hierarchy
                 // order under tools must stay Band, Cotton, Saline Canel, TestTube, Ear Bud,
                 // Blood.
-                Transform tempTransform = tools.GetChild(1);
-                GameController.instance.DisableEnableTool(tempTransform, true);
-                tempTransform.GetComponent<BoxCollider2D>().enabled = true;
+                Transform cotton = tools.GetChild(1);
+                GameController.instance.DisableEnableTool(cotton, true);
+                cotton.GetComponent<BoxCollider2D>().enabled = true;
                 break;
 
             case Tool.SalineCanel:
@@ -365,9 +365,9 @@ public class MoveToolForLevel3 : MonoBehaviour
                 break;
 
             case Tool.EarBud:
-                Transform tempTransform1 = tools.GetChild(4);
-                GameController.instance.DisableEnableTool(tempTransform1, true);
-                tempTransform1.GetComponent<BoxCollider2D>().enabled = true;
+                Transform earBud = tools.GetChild(4);
+                GameController.instance.DisableEnableTool(earBud, true);
+                earBud.GetComponent<BoxCollider2D>().enabled = true;
                 tools.FindChild("Saline Canel").gameObject.SetActive(false);
                 break;
             case Tool.blood:

@@ -109,29 +109,29 @@ public class MoveToolForLevel4 : MonoBehaviour
         // restore pattern.
         for (int i = 0; i < element.childCount-1; i++)
         {
-            Transform one = element.GetChild(i);
-            for (int j = 0; j < one.childCount; j++)
+            Transform group = element.GetChild(i);
+            for (int j = 0; j < group.childCount; j++)
             {
-                Transform two = one.GetChild(j);
+                Transform item = group.GetChild(j);
                 if (i == 0)
                 {
-                    two.gameObject.SetActive(true);
+                    item.gameObject.SetActive(true);
                 }
                 else if(i == 1)
                 {
-                    two.GetComponent<SpriteRenderer>().enabled = true;
-                    two.GetComponent<BoxCollider2D>().enabled = true;
+                    item.GetComponent<SpriteRenderer>().enabled = true;
+                    item.GetComponent<BoxCollider2D>().enabled = true;
                 }
                 else if(i == 2)
                 {
-                    two.GetComponent<SpriteRenderer>().enabled = true;
-                    two.GetComponent<BoxCollider2D>().enabled = true;
-                    two.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
-                    two.GetChild(0).GetComponent<BoxCollider2D>().enabled = true;
+                    item.GetComponent<SpriteRenderer>().enabled = true;
+                    item.GetComponent<BoxCollider2D>().enabled = true;
+                    item.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
+                    item.GetChild(0).GetComponent<BoxCollider2D>().enabled = true;
                     // Starts at zero scale so that ScaleDownObject can grow it from nothing to
                     // one.
-                    two.GetChild(0).localScale = Vector3.zero;
-                    two.GetChild(0).GetChild(0).gameObject.SetActive(false);
+                    item.GetChild(0).localScale = Vector3.zero;
+                    item.GetChild(0).GetChild(0).gameObject.SetActive(false);
                 }
             }
         }
@@ -305,10 +305,10 @@ public class MoveToolForLevel4 : MonoBehaviour
         // Only direct children are updated; grandchildren keep their colour and collider state.
         for (int i = 0; i < obj.childCount; i++)
         {
-            Transform two = obj.GetChild(i);
-            if (two.GetComponent<SpriteRenderer>())
+            Transform child = obj.GetChild(i);
+            if (child.GetComponent<SpriteRenderer>())
             {
-                Color32 color = two.GetComponent<SpriteRenderer>().color;
+                Color32 color = child.GetComponent<SpriteRenderer>().color;
                 if (!active)
                 {
                     color = new Color32(23, 23, 23, 255);
@@ -317,11 +317,11 @@ public class MoveToolForLevel4 : MonoBehaviour
                 {
                     color = new Color32(255, 255, 255, 255);
                 }
-                two.GetComponent<SpriteRenderer>().color = color;
+                child.GetComponent<SpriteRenderer>().color = color;
             }
-            if (two.GetComponent<BoxCollider2D>())
+            if (child.GetComponent<BoxCollider2D>())
             {
-                two.GetComponent<BoxCollider2D>().enabled = active;
+                child.GetComponent<BoxCollider2D>().enabled = active;
             }
         }
     }

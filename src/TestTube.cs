@@ -44,7 +44,7 @@ public class TestTube : MonoBehaviour
 			{
 				if(hit.transform.name == "TestTube" && hit.transform == transform)
 				{
-					StartCoroutine (LerpSalineCanel ());
+					StartCoroutine (LerpTestTube ());
 				}
 			}
 		}
@@ -96,7 +96,7 @@ public class TestTube : MonoBehaviour
 							if(isSwipe && Mathf.Sign(direction.x) < 0 && Mathf.Sign(direction.y) < 0)
 							{
 								isSwipe = false;
-								StartCoroutine (LerpSalineCanel ());
+								StartCoroutine (LerpTestTube ());
 							}
 						}
 						break;
@@ -105,7 +105,7 @@ public class TestTube : MonoBehaviour
 		}		
 	}
 	
-	IEnumerator LerpSalineCanel()
+	IEnumerator LerpTestTube()
 	{
 		float t = 0.0f;
 		// The collider is turned off so further clicks or swipes cannot start a second removal

@@ -25,7 +25,7 @@ public class VirtualJoystick : MonoBehaviour,IDragHandler,IPointerUpHandler,IPoi
 	private float upBorder;
 	private float downBorder;
 
-	private float horiZontalOffset;
+	private float horizontalOffset;
 	private float verticalOffset;
 
 	private float cameraZValue = 6.3f;
@@ -57,7 +57,7 @@ public class VirtualJoystick : MonoBehaviour,IDragHandler,IPointerUpHandler,IPoi
 
 
 		// Half the sprite size keeps the whole glass on screen, not only its centre.
-		horiZontalOffset = glass.renderer.bounds.size.x / 2.0f;
+		horizontalOffset = glass.renderer.bounds.size.x / 2.0f;
 		verticalOffset   = glass.renderer.bounds.size.y / 2.0f;
 	}
 
@@ -72,14 +72,14 @@ public class VirtualJoystick : MonoBehaviour,IDragHandler,IPointerUpHandler,IPoi
 		if (inputVector != Vector3.zero && !collisionDetected) 
 		{			
 			// Moves 0.05 units per frame at full stick; z is reset to cameraZValue afterwards.
-			glass.transform.position += new Vector3(0.05f * HoriZontal(), 0.05f * Vertical(), cameraZValue);
+			glass.transform.position += new Vector3(0.05f * Horizontal(), 0.05f * Vertical(), cameraZValue);
 
 
 
 			// Assigning a Vector2 sets z to 0, which is why z is restored in the next lines.
 			glass.transform.position = new Vector2(
 				
-				Mathf.Clamp(glass.transform.position.x, leftBorder + horiZontalOffset, rightBorder - horiZontalOffset),
+				Mathf.Clamp(glass.transform.position.x, leftBorder + horizontalOffset, rightBorder - horizontalOffset),
 				Mathf.Clamp(glass.transform.position.y, upBorder + verticalOffset, downBorder - verticalOffset));
 			
 			
@@ -124,7 +124,7 @@ public class VirtualJoystick : MonoBehaviour,IDragHandler,IPointerUpHandler,IPoi
 		joyStickImage.rectTransform.anchoredPosition = Vector3.zero;
 	}
 
-	public float HoriZontal()
+	public float Horizontal()
 	{
 		// With no joystick input it falls back to the keyboard axes.
 		if (inputVector.x + prevPos.x != 0) 

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class WalkAnimation : MonoBehaviour 
 {
-	private RectTransform thisTransForm;
+	private RectTransform thisTransform;
 	private Vector2 defaultPosition;
 
 	public bool showThis;
@@ -18,8 +18,8 @@ public class WalkAnimation : MonoBehaviour
 
 	private void Awake()
 	{
-		thisTransForm = GetComponent <RectTransform> ();
-		defaultPosition = thisTransForm.anchoredPosition;
+		thisTransform = GetComponent <RectTransform> ();
+		defaultPosition = thisTransform.anchoredPosition;
 
 		extraSpeed = defaultSpeed * 1.5f;
 		speedForUp = 4.0f;
@@ -37,7 +37,7 @@ public class WalkAnimation : MonoBehaviour
 		// way.
 		speedForUp = 6.0f;
 		speed = defaultSpeed;
-		thisTransForm.anchoredPosition = defaultPosition;
+		thisTransform.anchoredPosition = defaultPosition;
 
 		showThis = true;
 		StartCoroutine (UpDown(defaultPosition.y, defaultPosition.y + 35));
@@ -61,10 +61,10 @@ public class WalkAnimation : MonoBehaviour
 		{
 			// Stopping at x = 0 is the condition ReceptionNextButtonClicked checks before letting
 			// the player go on.
-			if (thisTransForm.anchoredPosition.x <= 0) 
+			if (thisTransform.anchoredPosition.x <= 0) 
 			{
 				showThis = false;
-				thisTransForm.anchoredPosition = new Vector2 (0.0f, thisTransForm.anchoredPosition.y);
+				thisTransform.anchoredPosition = new Vector2 (0.0f, thisTransform.anchoredPosition.y);
 
 				StopAllCoroutines();
 
@@ -81,9 +81,9 @@ public class WalkAnimation : MonoBehaviour
 			} 
 			else 
 			{		
-				float xValue = thisTransForm.anchoredPosition.x - speed * Time.deltaTime;
+				float xValue = thisTransform.anchoredPosition.x - speed * Time.deltaTime;
 
-				thisTransForm.anchoredPosition = new Vector2(xValue, thisTransForm.anchoredPosition.y);
+				thisTransform.anchoredPosition = new Vector2(xValue, thisTransform.anchoredPosition.y);
 			}
 		}
 
@@ -91,7 +91,7 @@ public class WalkAnimation : MonoBehaviour
 		{
 			// The character walks off until it reaches the mirror of its start x, then the level
 			// start page opens.
-			if (thisTransForm.anchoredPosition.x <= -defaultPosition.x) 
+			if (thisTransform.anchoredPosition.x <= -defaultPosition.x) 
 			{
 				hideThis = false;
 
@@ -101,9 +101,9 @@ public class WalkAnimation : MonoBehaviour
 			} 
 			else
 			{		
-				float xValue = thisTransForm.anchoredPosition.x - speed * Time.deltaTime;
+				float xValue = thisTransform.anchoredPosition.x - speed * Time.deltaTime;
 
-				thisTransForm.anchoredPosition = new Vector2(xValue, thisTransForm.anchoredPosition.y);				
+				thisTransform.anchoredPosition = new Vector2(xValue, thisTransform.anchoredPosition.y);				
 			}
 		}
 	}
@@ -112,7 +112,7 @@ public class WalkAnimation : MonoBehaviour
 	{
 		float t = 0.0f;
 
-		thisTransForm.anchoredPosition = new Vector2 (thisTransForm.anchoredPosition.x, start);
+		thisTransform.anchoredPosition = new Vector2 (thisTransform.anchoredPosition.x, start);
 
 		while(t < 0.5f)
 		{
@@ -120,9 +120,9 @@ public class WalkAnimation : MonoBehaviour
 			// direction.
 			t += (-Mathf.Abs(0.5f - t) + 0.5f + 0.05f) * Time.unscaledDeltaTime * speedForUp;
 
-			float yValue = Mathf.Lerp (thisTransForm.anchoredPosition.y, end, t);
+			float yValue = Mathf.Lerp (thisTransform.anchoredPosition.y, end, t);
 
-			thisTransForm.anchoredPosition = new Vector2(thisTransForm.anchoredPosition.x, yValue);
+			thisTransform.anchoredPosition = new Vector2(thisTransform.anchoredPosition.x, yValue);
 			
 			yield return 0;
 		}

@@ -5,15 +5,15 @@ public class ZoomingEffect : MonoBehaviour
 {
 	SpriteRenderer thisRenderer;
 
-	private Vector3 startPosition;
-	private Vector3 targetPosition;
+	private Vector3 startScale;
+	private Vector3 targetScale;
 
 	// Use this for initialization
 	private void Awake () 
 	{
-		startPosition = transform.localScale;
+		startScale = transform.localScale;
 		// Grows by 0.2 on x and y; z also gains 1 and is lerped with the rest.
-		targetPosition = startPosition + new Vector3 (0.2f, 0.2f, 1.0f);
+		targetScale = startScale + new Vector3 (0.2f, 0.2f, 1.0f);
 	}
 
 	// Update is called once per frame
@@ -33,13 +33,13 @@ public class ZoomingEffect : MonoBehaviour
 
 		if (scaleInOut == "plus") 
 		{
-			transform.localScale = startPosition;
+			transform.localScale = startScale;
 			// Each phase ends within about 0.03 of its target and then starts the opposite phase,
 			// looping until StopScaling.
-			while(!V3Equal(transform.localScale, targetPosition))
+			while(!V3Equal(transform.localScale, targetScale))
 			{
 				t += (-Mathf.Abs(0.5f - t) + 0.5f + 0.05f) * Time.unscaledDeltaTime * 6.0f;
-				transform.localScale = Vector3.Lerp(transform.localScale, targetPosition, t);
+				transform.localScale = Vector3.Lerp(transform.localScale, targetScale, t);
 				yield return 0;
 			}
 
@@ -47,11 +47,11 @@ public class ZoomingEffect : MonoBehaviour
 		} 
 		else if (scaleInOut == "minus") 
 		{
-			transform.localScale = targetPosition;
-			while(!V3Equal(transform.localScale, startPosition))
+			transform.localScale = targetScale;
+			while(!V3Equal(transform.localScale, startScale))
 			{
 				t += (-Mathf.Abs(0.5f - t) + 0.5f + 0.05f) * Time.unscaledDeltaTime * 6.0f;
-				transform.localScale = Vector3.Lerp(transform.localScale, startPosition, t);
+				transform.localScale = Vector3.Lerp(transform.localScale, startScale, t);
 				yield return 0;
 			}
 
@@ -69,6 +69,6 @@ public class ZoomingEffect : MonoBehaviour
 		StopAllCoroutines ();
 
 		// Restores the scale recorded in Awake so the object does not stay partly zoomed.
-		transform.localScale = startPosition;
+		transform.localScale = startScale;
 	}
 }
