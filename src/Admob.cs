@@ -53,10 +53,8 @@ public class Admob : MonoBehaviour
 
     private void RequestBanner()
     {
-        string adUnitId = bannerAdID;
-
         // Create a smart banner at the top of the screen.
-        bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Top);
+        bannerView = new BannerView(bannerAdID, AdSize.SmartBanner, AdPosition.Top);
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
         // Load the banner with the request.
@@ -66,10 +64,8 @@ public class Admob : MonoBehaviour
 
     private void RequestInterstitial()
     {
-        string adUnitId = interstitialAdID;
-
         // Initialize an InterstitialAd.
-        this.interstitial = new InterstitialAd(adUnitId);
+        this.interstitial = new InterstitialAd(interstitialAdID);
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
         interstitial.AdClosed += InterstitialAdClosed;

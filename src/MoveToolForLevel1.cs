@@ -264,8 +264,7 @@ public class MoveToolForLevel1 : MonoBehaviour
 
 			// Snapping t to 1 ends the loop early once the syringe is close enough, rather than
 			// waiting for t to reach 1 on its own.
-			bool whileStop = V3Equal (injection1.transform.localPosition, end);
-			if (whileStop) {
+			if (V3Equal (injection1.transform.localPosition, end)) {
 				t = 1;
 			}
 
@@ -442,9 +441,8 @@ public class MoveToolForLevel1 : MonoBehaviour
 		}
 
 		LerpHand lerp = hand.GetComponent<LerpHand> ();
-		Vector3 temp = startPos;
-		hand.transform.position = temp;
-		lerp.startPosition = temp;
+		hand.transform.position = startPos;
+		lerp.startPosition = startPos;
 		hand.GetComponent<LerpHand> ().targetPosition = targetPos;
 		hand.GetComponent<LerpHand> ().startLerp = true;
 	}

@@ -385,7 +385,7 @@ public class MoveToolForLevel2 : MonoBehaviour {
             // Both ramp loops step t by the same curve, 0.05 + (0.5 - |0.5 - t|): fastest near t =
             // 0.5 and never below 0.05. At 60 fps with the factor 3 that is about 0.0025 per frame
             // at t = 0, so t keeps growing past 1 and Lerp clamps, which lands exactly on end.
-            t += ((-Mathf.Abs(1f * 0.5f - t) + 1f * 0.5f) + 0.05f) * Time.unscaledDeltaTime * 3;
+            t += (-Mathf.Abs(0.5f - t) + 0.5f + 0.05f) * Time.unscaledDeltaTime * 3;
 
             ampule.transform.position = Vector3.Lerp(ampule.transform.position, end, t);
             ampule.transform.eulerAngles = Vector3.Lerp(ampule.transform.eulerAngles, new Vector3(0, 0, 158), t);
@@ -400,7 +400,7 @@ public class MoveToolForLevel2 : MonoBehaviour {
         {
             // t is not reset, so the injection move starts at the ramp speed the ampule move ended
             // at.
-            t += ((-Mathf.Abs(1f * 0.5f - t) + 1f * 0.5f) + 0.05f) * Time.unscaledDeltaTime * 3;
+            t += (-Mathf.Abs(0.5f - t) + 0.5f + 0.05f) * Time.unscaledDeltaTime * 3;
             injection.transform.position = Vector3.Lerp(injection.transform.position, end, t);
             yield return 0;
         }
@@ -422,7 +422,7 @@ public class MoveToolForLevel2 : MonoBehaviour {
         while (!V3Equal(ampule.transform.localPosition, end))
         {
             // The factor 10 makes the return about three times faster than the attach moves.
-            t += ((-Mathf.Abs(1f * 0.5f - t) + 1f * 0.5f) + 0.05f) * Time.unscaledDeltaTime * 10;
+            t += (-Mathf.Abs(0.5f - t) + 0.5f + 0.05f) * Time.unscaledDeltaTime * 10;
 
             ampule.transform.position = Vector3.Lerp(ampule.transform.position, end, t);
             ampule.transform.eulerAngles = Vector3.Lerp(ampule.transform.eulerAngles, new Vector3(0, 0, 0), t);
@@ -438,7 +438,7 @@ public class MoveToolForLevel2 : MonoBehaviour {
         Vector3 end = injection.GetComponent<SetPosition>().defaultPosition;
         while (!V3Equal(injection.transform.localPosition, end))
         {
-            t += ((-Mathf.Abs(1f * 0.5f - t) + 1f * 0.5f) + 0.05f) * Time.unscaledDeltaTime * 10;
+            t += (-Mathf.Abs(0.5f - t) + 0.5f + 0.05f) * Time.unscaledDeltaTime * 10;
             injection.transform.position = Vector3.Lerp(injection.transform.position, end, t);
             yield return 0;
         }
@@ -497,7 +497,7 @@ public class MoveToolForLevel2 : MonoBehaviour {
         if (currentSelectedTool == ToolLevel2.BandAid)
         {
             obj.transform.localPosition = vein.transform.position + (new Vector3(-0.1f, -0.27f));
-            end = vein.transform.position + (new Vector3(-0f, -0.04f));
+            end = vein.transform.position + (new Vector3(0f, -0.04f));
             needle = obj.transform.FindChild("needle1");
             needle2 = obj.transform.FindChild("needle2");
         }
@@ -505,14 +505,14 @@ public class MoveToolForLevel2 : MonoBehaviour {
         {
             // In other steps obj is lined up with the stand hook at x + 0.13 and raised by 0.3.
             var pos = obj.transform.localPosition;
-            pos.x = salineStand.transform.GetChild(0).transform.position.x + (0.13f);
+            pos.x = salineStand.transform.GetChild(0).transform.position.x + 0.13f;
             obj.transform.localPosition = pos;
             end = obj.transform.localPosition + (new Vector3(0, 0.3f));
         }
         float t = 0;
         while (!V3Equal(obj.transform.localPosition, end))
         {
-            t += ((-Mathf.Abs(1f * 0.5f - t) + 1f * 0.5f) + 0.05f) * Time.unscaledDeltaTime * 3;
+            t += (-Mathf.Abs(0.5f - t) + 0.5f + 0.05f) * Time.unscaledDeltaTime * 3;
             obj.transform.position = Vector3.Lerp(obj.transform.position, end, t);
             if (currentSelectedTool == ToolLevel2.BandAid)
             {

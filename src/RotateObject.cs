@@ -23,8 +23,7 @@ public class RotateObject : MonoBehaviour
 	
 	void Update () 
     {
-        Vector3 tempVal = transform.eulerAngles;
-        float angle = tempVal.z + 360f * Time.deltaTime;
+        float angle = transform.eulerAngles.z + 360f * Time.deltaTime;
         // Any x or y tilt is dropped; only the z angle is kept.
         transform.rotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, angle));
 	}
