@@ -113,7 +113,7 @@ public class Commands
 					}
 					catch (TargetInvocationException e)
 					{
-						Console.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message + Environment.NewLine + e.InnerException.StackTrace);
+						Debug.LogException(e.InnerException);
 					}
 					Frame();
 					return;

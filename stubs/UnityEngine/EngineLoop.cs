@@ -2,7 +2,6 @@
 // Load once, then Frame for each frame of 1/60 s: Start, FixedUpdate, the trigger step, Update, the
 // coroutines and the animations, as Unity runs them. Reset clears the engine's static state between
 // scenes.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -110,11 +109,6 @@ namespace UnityEngine
 			{
 				Refresh(child.gameObject);
 			}
-		}
-
-		internal static void LogException(Exception e)
-		{
-			Console.WriteLine(e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace);
 		}
 
 		static void RunStarts()

@@ -109,5 +109,10 @@ namespace UnityEngine
 		{
 			Console.WriteLine("Error: " + message);
 		}
+
+		public static void LogException(Exception exception)
+		{
+			Console.WriteLine(exception.GetType().Name + ": " + exception.Message + Environment.NewLine + exception.StackTrace);
+		}
 	}
 }
