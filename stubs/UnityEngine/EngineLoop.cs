@@ -142,15 +142,7 @@ namespace UnityEngine
 		/// </summary>
 		static void TriggerStep()
 		{
-			List<Collider2D> colliders = new List<Collider2D>();
-			foreach (Behaviour behaviour in behaviours)
-			{
-				Collider2D collider = behaviour as Collider2D;
-				if (collider != null && collider.isActiveAndEnabled && !collider.destroyed)
-				{
-					colliders.Add(collider);
-				}
-			}
+			List<Collider2D> colliders = Physics2D.LiveColliders();
 			HashSet<long> now = new HashSet<long>();
 			List<Collider2D[]> entered = new List<Collider2D[]>();
 			for (int i = 0; i < colliders.Count; i++)

@@ -36,15 +36,29 @@ namespace UnityEngine
 		public static RaycastHit2D[] GetRayIntersectionAll(Ray ray, float distance = Mathf.Infinity)
 		{
 			List<RaycastHit2D> hits = new List<RaycastHit2D>();
-			foreach (Behaviour behaviour in EngineLoop.behaviours)
+			foreach (Collider2D collider in LiveColliders())
 			{
-				Collider2D collider = behaviour as Collider2D;
-				if (collider != null && !collider.destroyed && collider.isActiveAndEnabled && collider.bounds.Contains(ray.origin))
+				if (collider.bounds.Contains(ray.origin))
 				{
 					hits.Add(new RaycastHit2D { collider = collider });
 				}
 			}
 			return hits.ToArray();
+		}
+
+		/// <summary>The enabled colliders on active objects, in the order they were added.</summary>
+		internal static List<Collider2D> LiveColliders()
+		{
+			List<Collider2D> colliders = new List<Collider2D>();
+			foreach (Behaviour behaviour in EngineLoop.behaviours)
+			{
+				Collider2D collider = behaviour as Collider2D;
+				if (collider != null && collider.isActiveAndEnabled && !collider.destroyed)
+				{
+					colliders.Add(collider);
+				}
+			}
+			return colliders;
 		}
 
 		/// <summary>The collider that holds the point, or a hit whose collider is null.</summary>
